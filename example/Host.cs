@@ -122,7 +122,7 @@ public static class Host
 	}
 
 	/// <summary>
-	/// Each active object with its place, and its text, sprite or colour, then the sky's name.
+	/// Each active object with its place, its turn, and its text, sprite or colour, then the sky's name.
 	/// </summary>
 	public static string Look()
 	{
@@ -135,6 +135,9 @@ public static class Host
 			for (Transform p = t.parent; p != null; p = p.parent)
 				path = p.name + "/" + path;
 			screen.Append(path + " " + (t is RectTransform rect ? rect.anchoredPosition.ToString() : t.position.ToString()));
+			Vector3 turn = t.localEulerAngles;
+			if (turn.x != 0.0f || turn.y != 0.0f || turn.z != 0.0f)
+				screen.Append(" turned " + turn);
 			Text text = t.GetComponent<Text>();
 			if (text != null)
 				screen.Append(" \"" + text.text + "\"");

@@ -253,10 +253,10 @@ public class SceneController : MonoBehaviour {
 	}
 
 	private void SetSkybox() {
-		// Local hour 8–14 is midday, 15–16 evening, 17–18 sunset, 19–4 midnight, 5–6 daybreak.
+		// Local hour 7–14 is midday, 15–16 evening, 17–18 sunset, 19–4 midnight, 5–6 daybreak.
 		int h = System.DateTime.Now.Hour;
 		bool day = false;
-		if (7 < h && h < 15) {
+		if (7 <= h && h < 15) {
 			RenderSettings.skybox = Resources.Load("Materials/FarlandSkies/Skyboxes/CloudyCrown_01_Midday/CloudyCrown_Midday") as Material;
 			day = true;
 		} else if (15 <= h && h < 17) {
