@@ -13,12 +13,12 @@ using Xunit;
 /// </summary>
 public class JobTests
 {
-	private static Transform Ui(string path)
+	internal static Transform Ui(string path)
 	{
 		return GameObject.Find("Canvas").transform.Find("Screen/" + path);
 	}
 
-	private static Vector2 Place(string path)
+	internal static Vector2 Place(string path)
 	{
 		return ((RectTransform)Ui(path)).anchoredPosition;
 	}
@@ -44,12 +44,7 @@ public class JobTests
 		}
 	}
 
-	private static SceneController Scene()
-	{
-		return GameObject.Find("Scene").GetComponent<SceneController>();
-	}
-
-	private static void StartBattle(int mode, int first)
+	internal static void StartBattle(int mode, int first)
 	{
 		Host.Load();
 		Host.Click(mode);
