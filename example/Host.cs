@@ -117,7 +117,8 @@ public static class Host
 
 	public static void Wait(float seconds)
 	{
-		for (int i = 0; i < Math.Round(seconds / Time.deltaTime); i++)
+		int frames = (int)Math.Round(seconds / Time.deltaTime);
+		for (int i = 0; i < frames; i++)
 			Engine.Frame();
 	}
 

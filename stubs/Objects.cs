@@ -331,8 +331,11 @@ namespace UnityEngine
 			List<MonoBehaviour> scripts = new List<MonoBehaviour>();
 			foreach (Transform t in Objects())
 			{
-				if (t.gameObject.activeInHierarchy)
-					scripts.AddRange(t.gameObject.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c));
+				foreach (Component component in t.gameObject.components)
+				{
+					if (component is MonoBehaviour script && t.gameObject.activeInHierarchy)
+						scripts.Add(script);
+				}
 			}
 			foreach (MonoBehaviour script in scripts)
 			{
