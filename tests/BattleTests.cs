@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -28,11 +27,6 @@ public class BattleTests
 		return places;
 	}
 
-	private static Color Sign()
-	{
-		return JobTests.Ui("PlayerSign").GetComponent<Image>().color;
-	}
-
 	[Fact]
 	public void PiecesStackUpThePoleAndPassTheTurn()
 	{
@@ -42,7 +36,7 @@ public class BattleTests
 			Put(i % 2 == 0, 5);
 			Vector3 piece = Pieces(i % 2 + 1)[i / 2];
 			Assert.Equal((-2.5f, 1.4f + 2.8f * i, -2.5f), (piece.x, piece.y, piece.z));
-			Assert.Equal(i % 2 == 0 ? Color.red : Color.blue, Sign());
+			Assert.Equal(i % 2 == 0 ? Color.red : Color.blue, JobTests.Sign());
 		}
 	}
 
@@ -58,10 +52,10 @@ public class BattleTests
 		Host.Pointer(13.0f, 0.0f, true);
 		Host.Pointer(13.0f, 0.0f, false);
 		Assert.Equal(2, Pieces(1).Count);
-		Assert.Equal(Color.blue, Sign());
+		Assert.Equal(Color.blue, JobTests.Sign());
 		Put(true, 1);
 		Assert.Equal(3, Pieces(1).Count);
-		Assert.Equal(Color.red, Sign());
+		Assert.Equal(Color.red, JobTests.Sign());
 	}
 
 	/// <summary>
@@ -103,7 +97,7 @@ public class BattleTests
 		foreach (int pole in new[] { 0, 3, 1, 4, 2 })
 			Put(Pieces(1).Count == Pieces(2).Count, pole);
 		Assert.Null(GameObject.Find("Scene/CheckSpheres"));
-		Assert.Equal(Color.red, Sign());
+		Assert.Equal(Color.red, JobTests.Sign());
 	}
 
 	[Theory]
@@ -112,7 +106,7 @@ public class BattleTests
 	public void ComputerAnswersWithTheOtherSide(int first, int player, int computer)
 	{
 		JobTests.StartBattle(30, first);
-		Assert.Equal(player == 1 ? Color.blue : Color.red, Sign());
+		Assert.Equal(player == 1 ? Color.blue : Color.red, JobTests.Sign());
 		Put(player == 1, 0);
 		Host.Wait(1.0f);
 
@@ -121,7 +115,7 @@ public class BattleTests
 		Assert.Contains(answer.x, new[] { -7.5f, -2.5f, 2.5f, 7.5f });
 		Assert.Contains(answer.z, new[] { -7.5f, -2.5f, 2.5f, 7.5f });
 		Assert.Equal(answer.x == -7.5f && answer.z == -7.5f ? 4.2f : 1.4f, answer.y, 0.01f);
-		Assert.Equal(player == 1 ? Color.blue : Color.red, Sign());
+		Assert.Equal(player == 1 ? Color.blue : Color.red, JobTests.Sign());
 		Assert.Null(GameObject.Find("Canvas/Screen/BattlePanel/UndoButton"));
 	}
 
@@ -152,11 +146,11 @@ public class BattleTests
 		Assert.NotNull(GameObject.Find("Canvas/Screen/BattlePanel/UndoButton"));
 		Host.Click(23);
 		Assert.Empty(Pieces(2));
-		Assert.Equal(Color.red, Sign());
+		Assert.Equal(Color.red, JobTests.Sign());
 		Assert.Null(GameObject.Find("Canvas/Screen/BattlePanel/UndoButton"));
 		Host.Click(23);
 		Assert.Single(Pieces(1));
-		Assert.Equal(Color.red, Sign());
+		Assert.Equal(Color.red, JobTests.Sign());
 
 		Put(false, 0);
 		Assert.Equal(4.2f, Assert.Single(Pieces(2)).y, 0.01f);

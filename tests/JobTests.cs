@@ -23,16 +23,18 @@ public class JobTests
 		return ((RectTransform)Ui(path)).anchoredPosition;
 	}
 
+	internal static Color Sign()
+	{
+		return Ui("PlayerSign").GetComponent<Image>().color;
+	}
+
 	[Fact]
 	public void FirstMoveStartsTheBattleAfterTheDropIn()
 	{
-		Host.Load();
-		Host.Click(31);
-		Host.Click(0);
-		Host.Wait(6.0f);
+		StartBattle(31, 0);
 
 		Assert.Equal(0.0f, Place("PlayerSign").x, 0.01f);
-		Assert.Equal(Color.blue, Ui("PlayerSign").GetComponent<Image>().color);
+		Assert.Equal(Color.blue, Sign());
 		Assert.Equal(800.0f, Place("BattlePanel/HintButton").y, 0.01f);
 		Assert.Equal(800.0f, Place("BattlePanel/HomeButton").y, 0.01f);
 		Transform poles = GameObject.Find("Scene/Poles").transform;
@@ -100,7 +102,7 @@ public class JobTests
 	{
 		StartBattle(31, 1);
 		Assert.Equal(0.0f, Place("PlayerSign").x, 0.01f);
-		Assert.Equal(Color.red, Ui("PlayerSign").GetComponent<Image>().color);
+		Assert.Equal(Color.red, Sign());
 		Assert.Equal(-65.0f, GameObject.Find("Scene").transform.localEulerAngles.y, 0.01f);
 	}
 
@@ -111,7 +113,7 @@ public class JobTests
 		// The random button leaves towards the side that CanvasController picked; the turn sign
 		// shows the side that SceneController gives the first move.
 		bool player1 = Place("StartButtonRandom").x > 0.0f;
-		Assert.Equal(player1 ? Color.blue : Color.red, Ui("PlayerSign").GetComponent<Image>().color);
+		Assert.Equal(player1 ? Color.blue : Color.red, Sign());
 		Assert.Equal(0.0f, Place("PlayerSign").x, 0.01f);
 	}
 
