@@ -270,7 +270,6 @@ public class SceneController : MonoBehaviour {
 		} else if (5 <= h && h < 7) {
 			RenderSettings.skybox = Resources.Load("Materials/FarlandSkies/Skyboxes/CloudyCrown_05_Daybreak/CloudyCrown_Daybreak") as Material;
 		}
-		day = true;
 		// フレアの有無
 		GameObject.Find("Directional Light").GetComponent<LensFlare>().enabled = day;
 	}
@@ -487,7 +486,8 @@ public class SceneController : MonoBehaviour {
 	}
 	/// <summary>
 	/// Commits the piece at _grabObject to the lowest free height on _alignedObject. It then hands
-	/// the turn over and checks for the end of the game. Both fields must be set on entry.
+	/// the turn over and checks for the end of the game. Both fields must be set on entry; the pole
+	/// is cleared once used, so the next piece needs a new one.
 	/// </summary>
 	private void LocateObject() {
 		if (_grabObject.name.Contains("player1Object_")) {
@@ -502,6 +502,7 @@ public class SceneController : MonoBehaviour {
 		// In "player1Object_" or "player2Object_", the character at index 6 is the player digit,
 		// so 1 or 2 is stored.
 		_objectTypes[z, objectCountInPole, y] = int.Parse(_grabObject.name.Substring(6, 1));
+		_alignedObject = null;
 		// The turn flips before JudgeScene and ThinkAI. After this line _isPlayer1 names the side
 		// that moves next.
 		_isPlayer1 = _isPlayer1 == false;

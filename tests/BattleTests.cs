@@ -46,6 +46,9 @@ public class BattleTests
 		JobTests.StartBattle(31, 0);
 		for (int i = 0; i < 4; i++)
 			Put(i % 2 == 0, 0);
+		// A tap on the sphere, with no drag over a pole, must not reuse the last piece's pole.
+		Host.Pointer(13.0f, 0.0f, true);
+		Host.Pointer(13.0f, 0.0f, false);
 		Put(true, 0);
 		Host.Pointer(13.0f, 0.0f, true);
 		Host.Pointer(-2.5f, -2.5f, true);
