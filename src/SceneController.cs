@@ -317,44 +317,44 @@ public class SceneController : MonoBehaviour {
 		float poleIntervalX = FIELD_SIZE/4.0f;
 		float poleIntervalZ = FIELD_SIZE/4.0f;
 		float posX = -poleIntervalX*2.0f + poleIntervalX*0.5f;
-		float posY = -poleIntervalZ*2.0f + poleIntervalZ*0.5f;
-		float posZ = 0.0f;
+		float posZ = -poleIntervalZ*2.0f + poleIntervalZ*0.5f;
+		float delay = 0.0f;
 		// Pole i lands at x = -7.5 + 5*(i%4) and z = -7.5 + 5*(i/4), so pole_5 lands at (-2.5,
 		// 2.5). This grid matches the poleNumber % 4 and / 4 split used elsewhere.
 		for (int i=0; i<poles.transform.childCount; i++) {
 			poles.transform.GetChild(i).gameObject.SetActive(true);
 
-			poles.transform.GetChild(i).localPosition = new Vector3(posX, 50.0f, posY);
+			poles.transform.GetChild(i).localPosition = new Vector3(posX, 50.0f, posZ);
 			poles.transform.GetChild(i).DOKill();
 			// Each pole starts 0.1 s after the one before it. The last of 16 starts at 1.5 s.
-			poles.transform.GetChild(i).DOLocalMove(new Vector3(posX, 6.0f, posY), 0.8f, false).SetEase(Ease.OutExpo).SetDelay(posZ);
+			poles.transform.GetChild(i).DOLocalMove(new Vector3(posX, 6.0f, posZ), 0.8f, false).SetEase(Ease.OutExpo).SetDelay(delay);
 
 			posX += poleIntervalX;
 			if (0 < i) {
 				if ((i+1) % 4 == 0) {
 					posX = -poleIntervalX*2.0f + poleIntervalX*0.5f;
-					posY += poleIntervalZ;
+					posZ += poleIntervalZ;
 				}
 			}
 			// After the loop this value is 1.6. Adding 0.3 below starts the spheres at 1.9 s,
 			// after every pole.
-			posZ += 0.1f;
+			delay += 0.1f;
 		}
 
 		// プレイヤー操作用のオブジェクトを用意
-		posZ += 0.3f;
+		delay += 0.3f;
 		_player1Sphere.SetActive(true);
 		// The player 1 source sphere sits at x = +13 and player 2 at x = -13, outside the pole
 		// grid.
 		_player1Sphere.transform.localPosition = new Vector3(13.0f, 50.0f, 0.0f);
 		_player1Sphere.transform.DOKill();
-		_player1Sphere.transform.DOLocalMove(new Vector3(13.0f, 1.5f, 0.0f), 1.0f, false).SetEase(Ease.OutExpo).SetDelay(posZ);
+		_player1Sphere.transform.DOLocalMove(new Vector3(13.0f, 1.5f, 0.0f), 1.0f, false).SetEase(Ease.OutExpo).SetDelay(delay);
 		_player2Sphere.SetActive(true);
 		_player2Sphere.transform.localPosition = new Vector3(-13.0f, 50.0f, 0.0f);
 		_player2Sphere.transform.DOKill();
 		// Only this callback moves the game to BATTLE, so no input is taken until the drop
 		// animation ends.
-		_player2Sphere.transform.DOLocalMove(new Vector3(-13.0f, 1.5f, 0.0f), 1.0f, false).SetEase(Ease.OutExpo).SetDelay(posZ).OnComplete(() => {
+		_player2Sphere.transform.DOLocalMove(new Vector3(-13.0f, 1.5f, 0.0f), 1.0f, false).SetEase(Ease.OutExpo).SetDelay(delay).OnComplete(() => {
 			Debug.Log ("-> BATTLE");
 			_gameState = GameState.BATTLE;
 			RippleSphereObject(_isPlayer1);
