@@ -455,9 +455,9 @@ public class SceneController : MonoBehaviour {
 		} else {
 			// そこのポールに置けるかどうか判定
 			int poleNumber = int.Parse(hit.collider.gameObject.name.Replace("pole_", string.Empty));
-			int z = poleNumber % 4;	// 列
-			int y = poleNumber / 4;
-			int objectCountInPole = GetObjectCountInPole(z, y);
+			int x = poleNumber % 4;	// 列
+			int z = poleNumber / 4;
+			int objectCountInPole = GetObjectCountInPole(x, z);
 
 			// A pole holds at most 4 pieces, the heights 0–3.
 			if (4 <= objectCountInPole) {
@@ -496,12 +496,12 @@ public class SceneController : MonoBehaviour {
 			_player2Counter++;
 		}
 		int poleNumber = int.Parse(_alignedObject.name.Replace("pole_", string.Empty));
-		int z = poleNumber % 4;	// 列
-		int y = poleNumber / 4;
-		int objectCountInPole = GetObjectCountInPole(z, y);
+		int x = poleNumber % 4;	// 列
+		int z = poleNumber / 4;
+		int objectCountInPole = GetObjectCountInPole(x, z);
 		// In "player1Object_" or "player2Object_", the character at index 6 is the player digit,
 		// so 1 or 2 is stored.
-		_objectTypes[z, objectCountInPole, y] = int.Parse(_grabObject.name.Substring(6, 1));
+		_objectTypes[x, objectCountInPole, z] = int.Parse(_grabObject.name.Substring(6, 1));
 		_alignedObject = null;
 		// The turn flips before JudgeScene and ThinkAI. After this line _isPlayer1 names the side
 		// that moves next.
@@ -518,9 +518,9 @@ public class SceneController : MonoBehaviour {
 		if (JudgeScene() == false) {
 			if (_isOnePlayer == false) {
 				_undoObject = _grabObject;
-				_undoIndexX = z;
+				_undoIndexX = x;
 				_undoIndexY = objectCountInPole;
-				_undoIndexZ = y;
+				_undoIndexZ = z;
 				_canvas.GetComponent<CanvasController>().ShowUndoButtno(true);
 			}
 			_canvas.GetComponent<CanvasController>().SetPlayerSign(_isPlayer1, 0.25f, false);
