@@ -219,10 +219,10 @@ public class SceneController : MonoBehaviour {
 		_gameState = GameState.TITLE;
 
 		// オブジェクトを削除
-		for (int y=0; y<4; y++) {
-			for (int z=0; z<4; z++) {
-				for (int i=0; i<4; i++) {
-					_objectTypes[i,z,y] = 0;
+		for (int z=0; z<4; z++) {
+			for (int y=0; y<4; y++) {
+				for (int x=0; x<4; x++) {
+					_objectTypes[x,y,z] = 0;
 				}
 			}
 		}
@@ -305,10 +305,10 @@ public class SceneController : MonoBehaviour {
 		_player1Counter = 0;
 		_player2Counter = 0;
 		_alignedObject = null;
-		for (int y=0; y<4; y++) {
-			for (int z=0; z<4; z++) {
-				for (int i=0; i<4; i++) {
-					_objectTypes[i,z,y] = 0;
+		for (int z=0; z<4; z++) {
+			for (int y=0; y<4; y++) {
+				for (int x=0; x<4; x++) {
+					_objectTypes[x,y,z] = 0;
 				}
 			}
 		}
