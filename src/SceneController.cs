@@ -382,9 +382,8 @@ public class SceneController : MonoBehaviour {
 		if ((_isOnePlayer && _isPlayer1 == _selectedPlayer) || _isOnePlayer == false) {
 			if (_grabObject == null) {
 				if (state == InputUtil.State.Beganed) {
-					Ray ray = new Ray();
-					RaycastHit hit = new RaycastHit();
-					ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+					RaycastHit hit;
+					Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 					if (Physics.Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity) == true) {
 						if (hit.collider.gameObject.name == "Player1Sphere" && _isPlayer1) {
 							GameObject player1Objects = GameObject.Find("Scene/Player1Objects");
@@ -406,9 +405,8 @@ public class SceneController : MonoBehaviour {
 					}
 				}
 			} else if (state == InputUtil.State.Moved) {
-				Ray ray = new Ray();
-				RaycastHit hit = new RaycastHit();
-				ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+				RaycastHit hit;
+				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				if (Physics.Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity) == true) {
 					AlignObject(hit);
 				}
